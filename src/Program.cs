@@ -15,7 +15,8 @@ namespace bosted_gul_project
         {
             Console.ForegroundColor = ConsoleColor.Green;
             Console.Title = "(your number) -7 {by demoauthor}";
-            Console.SetBufferSize(120, 30);
+            if (OperatingSystem.IsWindows())
+                Console.SetBufferSize(120, 30);
             string path;
 
             while (true)
