@@ -76,8 +76,9 @@ namespace bosted_gul_project.Tests
 
             Assert.Equal(2, Count(output, "Do you want to do this again? insert 1"));
             Assert.Equal(new[] { "21 - 7 = 14", "14 - 7 = 7", "7 - 7 = 0" }, File.ReadAllLines(first));
-            Assert.Equal(5, File.ReadAllLines(second).Length);
-            Assert.Equal("35 - 7 = 28", File.ReadAllLines(second)[0]);
+            string[] secondLines = File.ReadAllLines(second);
+            Assert.Equal(5, secondLines.Length);
+            Assert.Equal("35 - 7 = 28", secondLines[0]);
             File.Delete(first);
             File.Delete(second);
         }
