@@ -25,9 +25,12 @@ namespace bosted_gul_project
                 {
                     Console.WriteLine("Hello! enter patch to the file");
                     string imput = Console.ReadLine();
-                    FileInfo file = new FileInfo(imput);
-                    // An unreadable or missing path asks again instead of leaving the loop.
-                    if (!file.Exists)
+                    // The end of the input ends the program.
+                    if (imput == null)
+                        return;
+                    FileInfo file = imput == "" ? null : new FileInfo(imput);
+                    // An empty, unreadable or missing path asks again instead of leaving the loop.
+                    if (file == null || !file.Exists)
                     {
                         Console.Clear();
                         Console.WriteLine("this file does not exist");
@@ -50,6 +53,8 @@ namespace bosted_gul_project
                     {
                         Console.WriteLine("insert the number");
                         string userNumber = Console.ReadLine();
+                        if (userNumber == null)
+                            return;
                         bool numberParse = Int64.TryParse(userNumber, out number);
                         if (!numberParse)
                         {

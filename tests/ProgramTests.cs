@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace bosted_gul_project.Tests
@@ -34,19 +35,20 @@ namespace bosted_gul_project.Tests
         }
 
         [Fact]
-        public void AsksAgainForMissingPathUnconfirmedPathWrongNumberAndUnconfirmedNumber()
+        public void AsksAgainForEmptyMissingOrUnconfirmedPathAndWrongOrUnconfirmedNumberAndEndsWithTheInput()
         {
             string file = Path.GetTempFileName();
             string missing = file + ".missing";
-            string output = Run(missing, file, "2", file, "1", "abc", "14", "0", "14", "1", "2");
+            string output = Run("", missing, file, "2", file, "1", "abc", "14", "0", "14", "1", "1");
 
-            Assert.Equal(1, Count(output, "this file does not exist"));
-            Assert.Equal(3, Count(output, "Hello! enter patch to the file"));
+            Assert.Equal(2, Count(output, "this file does not exist"));
+            Assert.Equal(5, Count(output, "Hello! enter patch to the file"));
             Assert.Equal(2, Count(output, "patch: " + file + " do you want to continue? insert 1 to continue"));
             Assert.Equal(1, Count(output, "wrong number"));
             Assert.Equal(3, Count(output, "insert the number"));
             Assert.Equal(2, Count(output, "you number is: 14 do you want to continue? insert 1 to continue"));
             Assert.Equal(new[] { "14 - 7 = 7", "7 - 7 = 0" }, File.ReadAllLines(file));
+            Assert.True(Task.Run(() => Run(file, "1")).Wait(TimeSpan.FromSeconds(10)));
             File.Delete(file);
         }
 
