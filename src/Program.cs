@@ -77,11 +77,12 @@ namespace bosted_gul_project
                     {
                         string text = i.ToString() + " - 7 = " + (i - 7).ToString();
                         writeFile.WriteLine(text);
-                        // Only a line that drops below the current threshold advances the bar. The
-                        // first line equals the threshold, so it is skipped.
-                        if (i < loading.loading[0])
+                        // Each percent whose threshold the line's result drops below advances the
+                        // bar, up to 100. The next threshold, number - number * (percent + 1) / 100,
+                        // takes the remainder of number / 100 into account.
+                        while (i - 7 < loading.loading[0] && loading.loading[3] < 100)
                         {
-                            loading.loading[0] -= loading.loading[2];
+                            loading.loading[0] = number - loading.loading[2] * (loading.loading[3] + 1) - number % 100 * (loading.loading[3] + 1) / 100;
                             loading.loading[3]++;
                             // Every tenth percent fills one more of the ten cells in the bar.
                             if (loading.loading[3] % 10 == 0)

@@ -86,15 +86,15 @@ namespace bosted_gul_project.Tests
         }
 
         [Fact]
-        public void BarCountsOnePercentALineBelowTheFirstAndZeroOnlyEmptiesTheFile()
+        public void BarShowsEachPercentOnceAndCompletesOnceForAnyStepAndZeroOnlyEmptiesTheFile()
         {
             string file = Path.GetTempFileName();
-            string output = Run(file, "1", "20", "1", "1", file, "1", "0", "1", "2");
+            string output = Run(file, "1", "100", "1", "1", file, "1", "780", "1", "1", file, "1", "0", "1", "2");
 
-            Assert.Contains("[__________]1%", output);
-            Assert.Contains("[__________]2%", output);
-            Assert.DoesNotContain("3%", output);
-            Assert.DoesNotContain("complite!", output);
+            Assert.Equal(2 * 99, Count(output, "%"));
+            Assert.Equal(2, Count(output, "[#########_]99%"));
+            Assert.Equal(2, Count(output, "[##########] complite!"));
+            Assert.DoesNotContain("[###########", output);
             Assert.Equal("", File.ReadAllText(file));
             File.Delete(file);
         }
