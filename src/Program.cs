@@ -75,7 +75,7 @@ namespace bosted_gul_project
                     // because the writer was already opened.
                     for (long i = number; i > 0; i -= 7)
                     {
-                        string text = i.ToString() + " - 7 = " + (i - 7).ToString();
+                        string text = i + " - 7 = " + (i - 7);
                         writeFile.WriteLine(text);
                         // Each percent whose threshold the line's result drops below advances the
                         // bar, up to 100. The next threshold, number - number * (percent + 1) / 100,
