@@ -105,8 +105,7 @@ namespace bosted_gul_project
             if (loading.loading[1] != 0 || loading.loading[3] != 0)
             {
                 // Cells 1 to [1] are filled; index 0 and 11 hold the brackets.
-                long a = loading.loading[1] + 1;
-                for (int i = 1; i != a; i++)
+                for (int i = 1; i <= loading.loading[1]; i++)
                 {
                     progressBar[i] = '#';
                 }
