@@ -28,9 +28,8 @@ namespace bosted_gul_project
                     // The end of the input ends the program.
                     if (imput == null)
                         return;
-                    FileInfo file = imput == "" ? null : new FileInfo(imput);
                     // An empty, unreadable or missing path asks again instead of leaving the loop.
-                    if (file == null || !file.Exists)
+                    if (!File.Exists(imput))
                     {
                         Console.Clear();
                         Console.WriteLine("this file does not exist");
